@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// GLOBAL is 0 and is the default.
+/// </summary>
+public enum GPCollectionType : int
+{
+    GLOBAL = 0,
+    FRIENDS = 1
+}

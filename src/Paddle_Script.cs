@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+public class Paddle_Script : MonoBehaviour {
+
+	void Start () {
+	}
+
+	void Update () {
+	}
+}
