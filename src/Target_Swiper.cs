@@ -48,6 +48,8 @@ public class Target_Swiper : MonoBehaviour {
 			}
 		}
 		else { c_GAME.GS_Target_Display.text = string.Empty + c_GAME.hs_list[c_GAME.score_index]; }
+		StopCoroutine("animation_sequence_Menu_Section");
+		StartCoroutine("animation_sequence_Menu_Section");
 
 	}
 	
