@@ -181,8 +181,10 @@ public static class Game_Scene {
 		game._GUI_Mat = Many(2, i => Mat());
 
 		// The play field: 5 swivels pivot at the bottom of the game camera's view; swivel 4 carries the
-		// pendulum, whose head, 3 units up, is the paddle.
+		// pendulum, whose head, 3 units up, is the paddle. The pivot faces the camera from behind, so that
+		// the paddle swings the way the player swipes.
 		Transform pivot = Obj("pivot", null, 0f, -4.8f);
+		pivot.localEulerAngles = new Vector3(0f, 180f, 0f);
 		game.swivle = Many(5, i => Obj("swivle_" + i, pivot));
 		Pendulum_Anims pend = game._ThePend_class = Add<Pendulum_Anims>("Pendulum", game.swivle[4]);
 		pend.material_G = Mat();

@@ -36,13 +36,15 @@ public class Match_Tests : Game_Test {
 		Assert.Contains("| 3", count);
 		Assert.Contains("| 2", count);
 		Assert.Contains("| 1", count);
-		Run("wait 2");
-		Assert.True(ball.paddle_trans.position.y > -4f, "the pendulum came in");
+		Run("wait 1.2");
+		Assert.Equal(1f, ball.anim_Ball.localScale.x, 2);
 		Assert.InRange(ball.transform.position.y, -10f, 2f);
+		Run("wait 1");
+		Assert.True(ball.paddle_trans.position.y > -4f, "the pendulum came in");
 
-		string before = game.GS_Target_Display.text;
+		float side = ball.paddle_trans.position.x;
 		Run("tap\nwait 0.5");
-		Assert.NotEqual(0f, game.swivle[4].localEulerAngles.z);
+		Assert.Equal(-side, ball.paddle_trans.position.x, 1);
 		Score(2);
 		Assert.Equal("02", game.GS_Display.text);
 
@@ -78,14 +80,14 @@ public class Match_Tests : Game_Test {
 		Assert.Equal(1f, blocker.anim_Blocker.localScale.x, 2);
 		Assert.Equal(0f, ball.transform.position.x, 2);
 
-		ball.Drop_Bomb(blocker.blocker_pos + new Vector3(0f, 1.2f, 0f));
+		ball.Drop_Bomb(blocker.transform.position + new Vector3(0f, 1.2f, 0f));
 		float bump = 0f, turn = 9f;
 		for (int i = 0; i < 120 && ball.transform.position.y <= turn; i++) {
 			turn = ball.transform.position.y;
 			Player.Step();
 			bump = System.Math.Max(bump, blocker.anim_Blocker.localPosition.magnitude);
 		}
-		Assert.True(turn > blocker.blocker_pos.y + 0.5f, "the ball passed through the blocker");
+		Assert.True(turn > blocker.transform.position.y + 0.5f, "the ball passed through the blocker");
 		Assert.True(bump > 0.05f);
 
 		ball.Drop_Bomb(new Vector3(0f, 6f, 0f));
