@@ -47,8 +47,8 @@ public static class Game_Scene {
 		m.material_M = Mat();
 		m.total_moving_M = n;
 		m.mov_ON_M = Many(n, i => new Vector3(0f, top - 0.6f * i, 0f));
-		m.move_OFF_M = Many(n, i => new Vector3(10f, top - 0.6f * i, 0f));
-		m.moving_Element_M = Many(n, i => Obj(name + "_" + i, m.transform, 10f, top - 0.6f * i));
+		m.move_OFF_M = Many(n, i => new Vector3(25f, top - 0.6f * i, 0f));
+		m.moving_Element_M = Many(n, i => Obj(name + "_" + i, m.transform, 25f, top - 0.6f * i));
 		m.has_Sensors = tags.Length > 0;
 		m.total_Sensors = tags.Length;
 		m.menu_item_Sensor = Many(tags.Length, i => {
@@ -153,8 +153,9 @@ public static class Game_Scene {
 		swiper.move_OFF_M = new[] { new Vector3(-10f, 0f, 0f) };
 		swiper.moving_Element_M = new[] { Obj("target_swipe", swiper.transform) };
 
-		// Score boards: 10 rows on each of the local, all time and weekly boards, the lowest score at the bottom.
-		Score_Display_Anim boards = game.scoreList_ANIM = Add<Score_Display_Anim>("Score_Display", null);
+		// Score boards: 10 rows on each of the local, all time and weekly boards, the lowest score at the
+		// bottom, on the board menu's first element, so that they leave with it.
+		Score_Display_Anim boards = game.scoreList_ANIM = Add<Score_Display_Anim>("Score_Display", m[2].moving_Element_M[0], 0f, -3.6f);
 		boards.total_moving = 10;
 		boards.mov_pos_middle = Many(10, i => new Vector3(0f, -1.6f + 0.45f * i, 0f));
 		boards.move_pos_left = Many(10, i => new Vector3(-10f, -1.6f + 0.45f * i, 0f));
