@@ -7,6 +7,9 @@ using System.Linq;
 using UnityEngine;
 
 public static class Commands {
+	/// <summary>Paces the frames at 60 a second of real time, as a player sees them; the tests leave it off.</summary>
+	public static bool real_time;
+	static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 
 	/// <summary>Runs each command after the frames before it, until the input ends or the game quits.</summary>
 	public static void Run(TextReader input, TextWriter output) {
@@ -22,7 +25,7 @@ public static class Commands {
 		if (w.Length == 0) { return; }
 		switch (w[0]) {
 			case "wait":
-				Player.Run(Number(w[1]));
+				for (int i = (int)System.Math.Round(Number(w[1]) * 60f); i > 0 && !Player.quit; i--) { Step(); }
 				break;
 			case "tap":
 				if (w.Length == 1) {
@@ -42,22 +45,22 @@ public static class Commands {
 			case "swipe":
 				float x1 = Number(w[1]), x2 = Number(w[2]), y = Screen.height / 4f;
 				Player.Press(x1, y);
-				Player.Step();
+				Step();
 				for (int i = 1; i <= 5; i++) {
 					Player.Move(x1 + (x2 - x1) * i / 5f, y);
-					Player.Step();
+					Step();
 				}
 				Player.Release();
-				Player.Step();
+				Step();
 				break;
 			case "type":
 				if (!Player.Type(line.Trim().Substring(4).Trim())) { o.WriteLine("No keyboard is open."); }
-				Player.Step();
+				Step();
 				break;
 			case "enter":
 			case "cancel":
 				if (!Player.Close(w[0] == "cancel")) { o.WriteLine("No keyboard is open."); }
-				Player.Step();
+				Step();
 				break;
 			case "show":
 				Show(o);
@@ -68,13 +71,19 @@ public static class Commands {
 		}
 	}
 
+	static void Step() {
+		Player.Step();
+		long due = clock.ElapsedMilliseconds + 16;
+		while (real_time && clock.ElapsedMilliseconds < due) { System.Threading.Thread.Sleep(1); }
+	}
+
 	static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
 	static void Tap(float x, float y) {
 		Player.Press(x, y);
-		Player.Step();
+		Step();
 		Player.Release();
-		Player.Step();
+		Step();
 	}
 
 	static bool On_Screen(Transform t) {

@@ -9,6 +9,7 @@ public static class Program {
 			return;
 		}
 		Game_Scene.Load(Environment.TickCount);
+		Commands.real_time = true;
 		Commands.Run(Console.In, Console.Out);
 	}
 }
