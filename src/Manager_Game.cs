@@ -1851,6 +1851,11 @@ public class Manager_Game : MonoBehaviour {
 							if(Menu_Section_Index_Current == 9) {
 								_menu_ANIM[9].Animate_Sequence(false);
 								Time.timeScale = 1f;
+								
+								if(is_activated == false) {
+									c_ADS.Quick_Disable(false);
+								}
+								
 								if(Game_Score > 0) {
 									Match_Quit = false;
 								} else {

@@ -136,10 +136,12 @@ public class Menu_Tests : Game_Test {
 	[Fact]
 	public void House_ad_opens_on_a_lost_ball_after_its_timer() {
 		Start();
-		Finish_Match(1);
-		Run("tap m_retry\nwait 5");
-		Player.Run(121f);
-		Run("tap m_pause\nwait 1\ntap m_resume\nwait 1");
+		Play();
+		while (!game.c_ADS.show_ad) {
+			Player.Step();
+		}
+		Assert.Contains("menus on screen: 9", Run("tap m_pause\nwait 1\nshow"));
+		Run("tap m_resume\nwait 1");
 		Lose();
 		Assert.Equal(0.0001f, Time.timeScale);
 		Assert.Contains("can tap: m_ad_close m_ad_link", Run("wait 2\nshow"));
@@ -148,6 +150,19 @@ public class Menu_Tests : Game_Test {
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Contains("can tap: m_pause", Show());
 		Assert.InRange(ball.transform.position.y, -9f, 2.1f);
+	}
+
+	[Fact]
+	public void Leaving_the_match_from_pause_leaves_the_armed_ad_working() {
+		Start();
+		Play();
+		while (!game.c_ADS.show_ad) {
+			Player.Step();
+		}
+		Run("tap m_pause\nwait 1\ntap m_back\nwait 3");
+		Play();
+		Lose();
+		Assert.Contains("can tap: m_ad_close m_ad_link", Run("wait 2\nshow"));
 	}
 
 	[Fact]
