@@ -133,13 +133,18 @@ public class Menu_Tests : Game_Test {
 		Assert.Contains("Open URL: https://play.google.com/store/apps/details?id=", Run("tap m_rate"));
 	}
 
-	[Fact]
-	public void House_ad_opens_on_a_lost_ball_after_its_timer() {
+	/// <summary>A match runs until the house ad's timer has run.</summary>
+	void Arm_Ad() {
 		Start();
 		Play();
 		while (!game.c_ADS.show_ad) {
 			Player.Step();
 		}
+	}
+
+	[Fact]
+	public void House_ad_opens_on_a_lost_ball_after_its_timer() {
+		Arm_Ad();
 		Assert.Contains("menus on screen: 9", Run("tap m_pause\nwait 1\nshow"));
 		Run("tap m_resume\nwait 1");
 		Lose();
@@ -154,11 +159,7 @@ public class Menu_Tests : Game_Test {
 
 	[Fact]
 	public void Leaving_the_match_from_pause_leaves_the_armed_ad_working() {
-		Start();
-		Play();
-		while (!game.c_ADS.show_ad) {
-			Player.Step();
-		}
+		Arm_Ad();
 		Run("tap m_pause\nwait 1\ntap m_back\nwait 3");
 		Play();
 		Lose();
