@@ -19,7 +19,6 @@ public class Blocker_Script : MonoBehaviour {
 	void Awake() {
 		c_GAME = GameObject.Find("Manager").GetComponent<Manager_Game>();
 		anim_Blocker.localScale = Vector3.zero;
-		blocker_pos = transform.position;
 	}
 
 	void Update() {

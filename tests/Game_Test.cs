@@ -60,8 +60,8 @@ public abstract class Game_Test : IDisposable {
 	}
 
 	/// <summary>The ball falls out of the field.</summary>
-	protected static void Lose(Ball_Phys b = null) {
-		(b ?? ball).transform.position = new Vector3(0f, -11f, 0f);
+	protected static void Lose() {
+		ball.transform.position = new Vector3(0f, -11f, 0f);
 		Player.Run(0.1f);
 	}
 }
