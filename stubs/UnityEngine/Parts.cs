@@ -211,9 +211,9 @@ namespace UnityEngine {
 		public bool isDone => finished;
 
 		public WWW(string url) {
+			string proxy = Environment.GetEnvironmentVariable("http_proxy");
 			Task.Run(async () => {
 				try {
-					string proxy = Environment.GetEnvironmentVariable("http_proxy");
 					var handler = new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy) };
 					if (handler.UseProxy) { handler.Proxy = new WebProxy(proxy); }
 					using var client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
