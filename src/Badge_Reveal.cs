@@ -78,8 +78,8 @@ public class Badge_Reveal : MonoBehaviour {
     }
     
     IEnumerator anim_elements () {
-    	// Per-item progress from 0 to 1; it can overshoot 1 slightly on the last step. total_items
-    	// must be at least 1 for the loop check.
+    	// Per-item progress from 0 to 1, held at 1 on the last step. total_items must be at least 1
+    	// for the loop check.
     	float[] a_f = new float[total_items];
     	
 		Vector3[] c_rot = new Vector3[total_items];
@@ -124,6 +124,7 @@ public class Badge_Reveal : MonoBehaviour {
 						// Example: 0.02 delta over a 0.5 transition adds 0.04 per frame, so 25
 						// frames.
 						a_f [o] += c_GAME.Time_Delta / anim_Trans_Time;
+						if (a_f [o] > 1f) { a_f [o] = 1f; }
 						
 						// Smoothstep 3t²−2t³ when revealing; at t=0.5 it gives 0.5. Hiding uses a
 						// sine ease-out, giving 0.707 at t=0.5.
@@ -133,8 +134,8 @@ public class Badge_Reveal : MonoBehaviour {
 						}
 
 						if(i_Move[o]) {
-							// Vector3.Lerp clamps t to 0–1, so overshoot past 1 lands exactly on
-							// the end values.
+							// Progress is held at 1, so the last step lands exactly on the end
+							// values.
 							i_Trans[o].localPosition = Vector3.Lerp (c_mve [o], f_mve [o], easing );
 						}
 						if(i_Rotate[o]) {

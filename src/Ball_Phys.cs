@@ -404,8 +404,8 @@ public class Ball_Phys : MonoBehaviour {
 
         // All motion state is reset before the grow animation. enable_ball_behaviour stays false
         // until the end, so ball_movement cannot act on stale values meanwhile.
-        lift_speed = 0f;
-        lift_time = 0f;
+        lift_speed = UnityEngine.Random.Range(-16.25f, -19.25f);
+        lift_time = UnityEngine.Random.Range(1.5f, 2f);
 		drop_speed = 0f;
 		drop_time = 2.5f;
         drop_max = 10f;
@@ -566,7 +566,8 @@ public class Ball_Phys : MonoBehaviour {
                 float _TEMP_DROP_M = drop_max;
                 drop_max = 15f;
                 // In doubles mode ball 0 draws its lift and stores it in lift_speed and lift_time.
-                // Ball 1 copies the last values ball 0 stored, so both balls rise alike.
+                // Ball 1 copies the last values ball 0 stored (Anim_ON_Ball draws the first ones of
+                // each round), so both balls rise alike.
                 if (is_DOUBLES_Mode)
                 {
                     sway_dir *= -1f;
@@ -658,9 +659,9 @@ public class Ball_Phys : MonoBehaviour {
                             ss_ = UnityEngine.Random.Range(0, 3);
                         }
                         ss_Ball_INDEX = ss_;
-                        ball_SPECIAL.localScale = ss_pend_scale[ss_Ball_INDEX];
                         ss_Count_To_Same_Shape++;
                     }
+                    ball_SPECIAL.localScale = ss_pend_scale[ss_Ball_INDEX];
                     ss_Ball.mainTexture = ss_ball_texture[ss_Ball_INDEX];
                 }
 

@@ -118,6 +118,7 @@ public class ManagerAudio : MonoBehaviour {
         {
             if (stop_audio)
             {
+                music_already_playing = false;
                 BackgroundMusic[0].Stop();
             }
             else

@@ -461,7 +461,7 @@ public class Manager_Game : MonoBehaviour {
 			
 			while (FIRST_RUN) {
 				
-				if (this_keyboard.done) {
+				if (this_keyboard.done || (!this_keyboard.active && !this_keyboard.wasCanceled)) {
 					
 					PlayerPrefs.SetInt("data_0", 100);
 				
@@ -1904,7 +1904,7 @@ public class Manager_Game : MonoBehaviour {
 				}
 			} else if(user_name_entry && this_keyboard != null) {
 				
-				if (this_keyboard.done) {
+				if (this_keyboard.done || (!this_keyboard.active && !this_keyboard.wasCanceled)) {
 						
 					if(user_name_string == string.Empty) {
 						user_name_string = "Player";
@@ -1922,8 +1922,7 @@ public class Manager_Game : MonoBehaviour {
 					
 				} else if(this_keyboard.wasCanceled) {
 				
-					user_name_default = "Player";
-					PlayerPrefs.SetString("data_1", user_name_default);
+					user_name_string = "Player";
 					
 					sc_ANIM.Animate_Sequence(true, false, true, false);
 					User_Name_Entry_Anim.Animate_Sequence(false);
@@ -2096,8 +2095,6 @@ public class Manager_Game : MonoBehaviour {
 		
 		yield return new WaitForEndOfFrame();
 
-		Destroy(ScreenShot_Tex);
-
 		string final_message = string.Empty;
 				
 		if (last_mode == 0) {
@@ -2124,6 +2121,8 @@ public class Manager_Game : MonoBehaviour {
 		}
 
 		SPShareUtility.ShareMedia("Share Caption", final_message, ScreenShot_Tex);
+
+		Destroy(ScreenShot_Tex);
 	}
 	
 	IEnumerator features_slideShow() {

@@ -112,7 +112,7 @@ public class Score_Title_Anims : MonoBehaviour {
 			for(int i = first_i; i <= last_i; i += inc_i) {
 				if (t_f[i] < 1.0f) {
 					if (i == first_i || (i != first_i && t_f[i-inc_i] > t_del) ) {
-						t_f[i] += c_GAME.Time_Delta/t_anim;
+						t_f[i] += c_GAME.Time_Delta/t_anim; if (t_f[i] > 1f) { t_f[i] = 1f; }
 						float easing = Mathf.Sin(90f * Mathf.Deg2Rad * t_f[i]);
 						if (anim_off) { 
 							easing = t_f[i] * t_f[i] * (3f - 2f * t_f[i]);
@@ -191,7 +191,7 @@ public class Score_Title_Anims : MonoBehaviour {
 		if (anim_off) {
 			float a_f = 0f;
 			while (a_f < 1f) {
-				a_f += c_GAME.Time_Delta/0.4f;
+				a_f += c_GAME.Time_Delta/0.4f; if (a_f > 1f) { a_f = 1f; }
 				float easing = a_f * a_f * (3f - 2f * a_f);
 				this_Tran.localPosition = Vector3.Lerp(cur_p, new Vector3(0f, 1.5f, 0f), easing);
 				yield return null;
@@ -209,7 +209,7 @@ public class Score_Title_Anims : MonoBehaviour {
 			for(int i = first_i; i <= last_i; i += inc_i) {
 				if (t_f[i] < 1.0f) {
 					if (i == first_i || (i != first_i && t_f[i-inc_i] > t_del) ) {
-						t_f[i] += c_GAME.Time_Delta/t_anim;
+						t_f[i] += c_GAME.Time_Delta/t_anim; if (t_f[i] > 1f) { t_f[i] = 1f; }
 						float easing = Mathf.Sin(90f * Mathf.Deg2Rad * t_f[i]);	
 						int ele_i = i;
 						if(anim_off) { 
@@ -283,7 +283,7 @@ public class Score_Title_Anims : MonoBehaviour {
 			bool g_on = false;
 			float a_f = 0f;
 			while (a_f < 1f) {
-				a_f += c_GAME.Time_Delta/0.35f;
+				a_f += c_GAME.Time_Delta/0.35f; if (a_f > 1f) { a_f = 1f; }
 				float easing = Mathf.Sin(90f * Mathf.Deg2Rad * a_f);
 				this_Tran.localPosition = Vector3.Lerp(cur_p, new Vector3(0f, 4.69f, 0f), easing);
 				if (!g_on && a_f > 0.05f) {

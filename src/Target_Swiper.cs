@@ -48,8 +48,10 @@ public class Target_Swiper : MonoBehaviour {
 			}
 		}
 		else { c_GAME.GS_Target_Display.text = string.Empty + c_GAME.hs_list[c_GAME.score_index]; }
-		StopCoroutine("animation_sequence_Menu_Section");
-		StartCoroutine("animation_sequence_Menu_Section");
+		if (s_anim) {
+			StopCoroutine("animation_sequence_Menu_Section");
+			StartCoroutine("animation_sequence_Menu_Section");
+		}
 
 	}
 	

@@ -10,7 +10,9 @@ public class Match_Tests : Game_Test {
 		Game_Scene.Load(7);
 		Assert.Contains("Player Name", Run("wait 5\nshow"));
 		Assert.Contains("texts: Ann", Run("type Ann!\nshow"));
-		string menu = Run("enter\nwait 2\nshow");
+		// The player hides the keyboard without enter: the name typed so far is kept.
+		Player.keyboard.active = false;
+		string menu = Run("wait 2\nshow");
 		Assert.Contains("menus on screen: 0", menu);
 		Assert.Contains("banner shown, music on", menu);
 		Assert.Equal(Game_Scene.Name, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
@@ -27,6 +29,20 @@ public class Match_Tests : Game_Test {
 		Assert.Equal("Player Name", game.User_Name_Entery_Display.text);
 		Run("cancel\nwait 2");
 		Assert.Equal("Player", game.User_Name_Default_Display.text);
+
+		Run("tap m_play\nwait 1\ntap m_new\nwait 1\ntype Bob");
+		Player.keyboard.active = false;
+		Run("wait 5");
+		Assert.Equal("Bob", game.User_Name_Default_Display.text);
+		Score(1);
+		Lose();
+		// A new name cancelled plays as Player and keeps the saved name.
+		Run("wait 3\ntap m_back\nwait 2\ntap m_play\nwait 1\ntap m_new\nwait 1\ncancel\nwait 5");
+		Score(2);
+		Lose();
+		Run("wait 3");
+		Assert.Equal("Bob", PlayerPrefs.GetString("data_1"));
+		Assert.Contains("Player ..... 02 | Bob ..... 01", Run("tap m_back\nwait 2\ntap m_scores\nwait 2\nshow"));
 	}
 
 	[Fact]
@@ -111,11 +127,13 @@ public class Match_Tests : Game_Test {
 		while (balls.Any(b => b.transform.position.y > 1.9f)) {
 			Player.Step();
 		}
-		Ball_Phys first = balls.First(b => b.DOUBLES_BALL_ID == 0);
-		first.transform.position = above;
+		// Ball 1 meets the paddle before ball 0 has this round, and rises all the same.
+		Ball_Phys second = balls.First(b => b.DOUBLES_BALL_ID == 1);
+		second.transform.position = above;
 		Player.Run(0.2f);
 		Assert.Equal("00", game.GS_Display.text);
-		balls.First(b => b != first).transform.position = above;
+		Assert.True(second.transform.position.y > above.y + 1f, "ball 1 hangs in the air");
+		balls.First(b => b != second).transform.position = above;
 		Player.Run(0.2f);
 		Assert.Equal("01", game.GS_Display.text);
 	}

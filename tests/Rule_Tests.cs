@@ -40,6 +40,7 @@ public class Rule_Tests : Game_Test {
 		Play();
 		Score(21);
 		Assert.Equal("-", game.GS_Target_Display.text);
+		Assert.Equal(1.5f, game.GS_Swipe.moving_Element_M[0].localPosition.x, 1);
 		Lose();
 		AudioSource[] sounds = game.c_AUDIO.gameObject.GetComponentsInChildren<AudioSource>();
 		Assert.True(sounds[1 + 7].isPlaying);
