@@ -426,8 +426,6 @@ public class Ball_Phys : MonoBehaviour {
 		lim_X = 2.45f;
 		lim_Pass = false;
 		
-		Vector3 cur_ball = anim_Ball.localScale;
-		Vector3 cur_ring = anim_Ring.localScale;
 		float anim_on = 0f;
 		float ease;
 		float ease2;
@@ -746,7 +744,6 @@ public class Ball_Phys : MonoBehaviour {
                                 ball_Rotate_Dynamic_Z = UnityEngine.Random.Range(2f, 4f);
                             }
                             float _ANGLE = Mathf.Atan2(_BALL_POS.y - _BLOCK_POS.y, _BALL_POS.x - _BLOCK_POS.x) * 180 / Mathf.PI;
-                            float _A_ANGLE = Mathf.Abs(_ANGLE);
                             // Ball above the blocker: drop_speed −10 sends it upward. Ball below:
                             // drop_speed 3 pushes it down.
                             if ((_ANGLE > 45) && (_ANGLE <= 135))

@@ -303,8 +303,6 @@ public class Score_Display_Anim : MonoBehaviour
         High_Scores_P = new int[10];
         User_Names_P = new string[10];
 
-        int temp_pass_mark = 0;
-
         // Load and setup scores
         for (int i = 0; i < 10; i++)
         {
@@ -321,7 +319,6 @@ public class Score_Display_Anim : MonoBehaviour
                 int pre_val = enc_script.val_de(PlayerPrefs.GetString("data_" + (50 + i)));
                 if (pre_val > 0)
                 {
-                    temp_pass_mark = pre_val;
                     High_Index_P = i;
 
                     string zero_set = string.Empty + pre_val;
@@ -349,7 +346,6 @@ public class Score_Display_Anim : MonoBehaviour
                 int pre_val = enc_script.val_de(PlayerPrefs.GetString("data_" + (30 + i)));
                 if (pre_val > 0)
                 {
-                    temp_pass_mark = pre_val;
                     High_Index_D = i;
 
                     string zero_set = string.Empty + pre_val;
@@ -377,7 +373,6 @@ public class Score_Display_Anim : MonoBehaviour
                 int pre_val = enc_script.val_de(PlayerPrefs.GetString("data_" + (10 + i)));
                 if (pre_val > 0)
                 {
-                    temp_pass_mark = pre_val;
                     High_Index_N = i;
 
                     string zero_set = string.Empty + pre_val;
@@ -417,7 +412,7 @@ public class Score_Display_Anim : MonoBehaviour
         string[] temp_score_wkl = new string[10];
 
         string score_got = string.Empty;
-        int list_got_count = 0, set_count = 0;
+        int list_got_count = 0;
         bool setter_start = false;
         int open_line = 0;
         string board_got = string.Empty;

@@ -280,15 +280,11 @@ public class Score_Title_Anims : MonoBehaviour {
 			yield return null;
 		}
 		if (!anim_off) {
-			bool g_on = false;
 			float a_f = 0f;
 			while (a_f < 1f) {
 				a_f += c_GAME.Time_Delta/0.35f; if (a_f > 1f) { a_f = 1f; }
 				float easing = Mathf.Sin(90f * Mathf.Deg2Rad * a_f);
 				this_Tran.localPosition = Vector3.Lerp(cur_p, new Vector3(0f, 4.69f, 0f), easing);
-				if (!g_on && a_f > 0.05f) {
-					g_on = true;
-				}
 				yield return null;
 			}
 		}
