@@ -622,10 +622,10 @@ public class Manager_Game : MonoBehaviour {
 		}
 	}
 	
-	public void DOUBLES_Score(int j_i) {
+	public void DOUBLES_Score(int ball_id) {
 		
-		if(DOUBLES_BALL_Hit[j_i] == false) {
-			DOUBLES_BALL_Hit[j_i] = true;
+		if(DOUBLES_BALL_Hit[ball_id] == false) {
+			DOUBLES_BALL_Hit[ball_id] = true;
 		}
 		
 		if(DOUBLES_BALL_Hit[0] && DOUBLES_BALL_Hit[1]) {
@@ -635,7 +635,7 @@ public class Manager_Game : MonoBehaviour {
 			
 		} else {
 			
-			if(j_i == 1) {
+			if(ball_id == 1) {
 				
 				if(_TheBall_class[0].DOUBLES_BALL_ID == 1) {
 					
